@@ -72,7 +72,7 @@ int WritePrivateProfileStringW(const uint16_t *section, const uint16_t *key, con
         while (a < b && isspace((unsigned char)old[a])) a++;
         if (a < b && old[a] == '[') {
             if (in) break;
-            in = old[b - 1] == ']' && b - a >= 2 && same(old, a + 1, b - 1, sec);
+            in = old[b - 1] == ']' && same(old, a + 1, b - 1, sec);
             if (in) found = 1, at = next;
         } else if (in && a < b) {
             const char *eq = memchr(old + a, '=', b - a);

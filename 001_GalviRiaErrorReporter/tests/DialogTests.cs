@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 using Xunit;
 
@@ -25,9 +26,7 @@ namespace GalviRia.ErrorReporter.Tests {
         }
 
         private static string Xdotool(params string[] args) {
-            var start = new ProcessStartInfo("timeout") { RedirectStandardOutput = true, RedirectStandardError = true };
-            foreach (var arg in new[] { "20", "xdotool" }) start.ArgumentList.Add(arg);
-            foreach (var arg in args) start.ArgumentList.Add(arg);
+            var start = new ProcessStartInfo("timeout", new[] { "20", "xdotool" }.Concat(args)) { RedirectStandardOutput = true, RedirectStandardError = true };
             using var process = Process.Start(start)!;
             var output = process.StandardOutput.ReadToEnd();
             process.WaitForExit();
@@ -39,8 +38,7 @@ namespace GalviRia.ErrorReporter.Tests {
         /// and returns the exit code and what was printed (the explorer stand-in's report).
         /// </summary>
         private (int Code, string Output) Run(string[] args, params (string Title, string Key)[] presses) {
-            var start = new ProcessStartInfo(RunCommand) { RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = _home };
-            foreach (var arg in args) start.ArgumentList.Add(arg);
+            var start = new ProcessStartInfo(RunCommand, args) { RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = _home };
             start.Environment["HOME"] = _home;
             using var process = Process.Start(start)!;
             var output = process.StandardOutput.ReadToEndAsync();
