@@ -73,7 +73,7 @@ namespace GalviRia.ErrorReporter {
 
                     messageTips += "• ";
                     messageTips += tip;
-                    messageTips += tip == tips[tips.Length - 1] ? ".\n" : ";\n";
+                    messageTips += tips.Skip(i + 1).Any(t => !string.IsNullOrEmpty(t) && !(t.StartsWith("OFFER:") && t.IndexOf('|') != -1)) ? ";\n" : ".\n";
                     hasMessageTips = true;
                 }
 

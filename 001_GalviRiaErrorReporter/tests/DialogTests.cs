@@ -16,6 +16,8 @@ namespace GalviRia.ErrorReporter.Tests {
     public sealed class DialogTests : IDisposable {
         private static readonly string RunCommand = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/run"));
         private readonly string _home = Directory.CreateTempSubdirectory().FullName;
+        // Options for mono in the run; a --trace of Control.set_Text prints the label's text.
+        private string _monoOptions = "";
 
         public void Dispose() {
             Directory.Delete(_home, true);
@@ -40,6 +42,7 @@ namespace GalviRia.ErrorReporter.Tests {
         private (int Code, string Output) Run(string[] args, params (string Title, string Key)[] presses) {
             var start = new ProcessStartInfo(RunCommand, args) { RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = _home };
             start.Environment["HOME"] = _home;
+            start.Environment["MONO_ENV_OPTIONS"] = _monoOptions;
             using var process = Process.Start(start)!;
             var output = process.StandardOutput.ReadToEndAsync();
             process.StandardError.ReadToEndAsync();
@@ -58,6 +61,9 @@ namespace GalviRia.ErrorReporter.Tests {
         public void ShowsTheErrorWithTipsAndOnlyOk() {
             Assert.Equal((0, ""), Run(new[] { Arg("First tip\nSecond tip", "1") }, ("Failed to launch the race", "Return")));
             Assert.Equal((0, ""), Run(new[] { Arg("First tip", "0") }, ("Unexpected error", "Escape")));
+            _monoOptions = "--trace=M:System.Windows.Forms.Control:set_Text";
+            var trace = Run(new[] { Arg("First tip\nSecond tip\nFirst tip\n\nOFFER:Text|") }, ("Unexpected error", "Return")).Output;
+            Assert.Contains("\n• First tip;\n• Second tip;\n• First tip.\n\nText]", trace);
         }
 
         [Fact]
