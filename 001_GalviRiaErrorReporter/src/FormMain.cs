@@ -73,9 +73,11 @@ namespace GalviRia.ErrorReporter {
 
                     messageTips += "• ";
                     messageTips += tip;
-                    messageTips += tips.Skip(i + 1).Any(t => !string.IsNullOrEmpty(t) && !(t.StartsWith("OFFER:") && t.IndexOf('|') != -1)) ? ";\n" : ".\n";
+                    messageTips += ";\n";
                     hasMessageTips = true;
                 }
+                // The last bullet shown ends with a period.
+                if (hasMessageTips) messageTips = messageTips.Substring(0, messageTips.Length - 2) + ".\n";
 
                 messageTips += "\n";
                 // Nothing to offer gives a plain OK box, and an offer without a param is shown
