@@ -49,7 +49,7 @@ namespace MumbleProto
 			}
 			set
 			{
-				__pbn__Opus = new bool?(value);
+				__pbn__Opus = value;
 			}
 		}
 
