@@ -218,7 +218,8 @@ namespace MumbleProto {
         private IExtension __pbn__extensionData;
 
         /// <summary>
-        /// Required: protobuf-net always writes this field, and reading a message without it fails.
+        /// Required: protobuf-net always writes this field, even as 0. A message without it still
+        /// reads, with 0 here.
         /// </summary>
         [ProtoMember(1, IsRequired = true, Name = @"channel_id", DataFormat = DataFormat.TwosComplement)]
         public uint ChannelId { get; set; }
